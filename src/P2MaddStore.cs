@@ -44,7 +44,7 @@ namespace P2MSampleApp
             string signedHeaders = string.Join(";", headers.Keys.Select(k => k.ToLower()));
             // Hex of the SHA-256 digest with dashes removed and lowercased: 32 bytes give 64
             // characters. The payload must serialize to the same JSON text the receiver hashes.
-            string payloadHash = BitConverter.ToString(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(Utils.ConvertDictionaryToJsonsingleLine(payload)))).Replace("-", "").ToLower();
+            string payloadHash = BitConverter.ToString(SHA256.HashData(Encoding.UTF8.GetBytes(Utils.ConvertDictionaryToJsonsingleLine(payload)))).Replace("-", "").ToLower();
             // Throws UriFormatException if url is not absolute; only the path is kept, so host and
             // query never enter the canonical form.
             Uri uri = new Uri(url);
@@ -62,7 +62,7 @@ namespace P2MSampleApp
         /// </summary>
         public static string StringToSign(Dictionary<string, object> payload, Dictionary<string, object> header, string httpMethod, string apiURL)
         {
-            SHA256 sha256 = SHA256.Create();
+            using SHA256 sha256 = SHA256.Create();
             byte[] payloadBytes = Encoding.UTF8.GetBytes(Utils.ConvertDictionaryToJsonsingleLine(payload));
             string hashedPayload = BitConverter.ToString(sha256.ComputeHash(payloadBytes)).Replace("-", "").ToLower();
             string hash = hashedPayload;
