@@ -65,8 +65,7 @@ namespace P2MSampleApp
             using SHA256 sha256 = SHA256.Create();
             byte[] payloadBytes = Encoding.UTF8.GetBytes(Utils.ConvertDictionaryToJsonsingleLine(payload));
             string hashedPayload = BitConverter.ToString(sha256.ComputeHash(payloadBytes)).Replace("-", "").ToLower();
-            string hash = hashedPayload;
-            Console.WriteLine(hash);
+            Console.WriteLine(hashedPayload);
             string canonicalString = GetCanonicalRequest(httpMethod, apiURL, payload, header);
             byte[] canonicalStringBytes = Encoding.UTF8.GetBytes(canonicalString);
             byte[] hashedCanonicalBytes = sha256.ComputeHash(canonicalStringBytes);
